@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class BlackBombScript : MonoBehaviour
+{
+    PointEffector2D pe;
+    Rigidbody2D rb;
+    AudioSource bombSound;
+
+    void Start()
+    {
+        rb = gameObject.GetComponent<Rigidbody2D>();
+        pe = gameObject.GetComponent<PointEffector2D>();
+        bombSound = GetComponent<AudioSource>();
+    }
+
+    void Explode()
+    {
+            // Freezing the bomb keeps the effector's centre fixed while it pushes nearby bodies
+            // outward.
+            rb.constraints = RigidbodyConstraints2D.FreezeAll;
+            pe.enabled = true;
+            pe.forceMagnitude = 100;
+            // The sound plays on a separate object because this bomb is destroyed after 0.15 s,
+            // which would cut the clip short.
+            var n = Instantiate(new GameObject());
+            var newA = n.AddComponent<AudioSource>();
+            newA.clip = bombSound.clip;
+            newA.Play();
+            Destroy(gameObject,0.15f);
+            Destroy(newA, 2f); 
+    }
+
+    void OnCollisionEnter2D(Collision2D coll)
+    {
+        if (coll.gameObject.tag != "Flying")
+            Explode();
+    }
+
+    void OnTriggerEnter2D(Collider2D coll)
+    {
+    }
+}
