@@ -1,5 +1,4 @@
-// A plain stand-in for Unity's engine, written for this project's scripts: the frame loop, gravity and circle
-// contacts, input, time, the camera, sounds as printed lines, UI text and scene loading. No renderer.
+// A plain stand-in for Unity's engine, written for this project's scripts: the frame loop, physics, input and scenes.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,11 +8,11 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public static readonly List<GameObject> objects = new List<GameObject>();
+        public static readonly List<GameObject> objects = new();
         internal const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        internal static readonly List<(float at, MonoBehaviour owner, IEnumerator routine)> timers = new List<(float, MonoBehaviour, IEnumerator)>();
-        internal static readonly List<(float at, Object target)> destroys = new List<(float, Object)>();
-        static List<(CircleCollider2D, CircleCollider2D)> touching = new List<(CircleCollider2D, CircleCollider2D)>();
+        internal static readonly List<(float at, MonoBehaviour owner, IEnumerator routine)> timers = new();
+        internal static readonly List<(float at, Object target)> destroys = new();
+        static List<(CircleCollider2D, CircleCollider2D)> touching = new();
 
         public static void Frame()
         {
@@ -110,7 +109,7 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
-        public static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+        public static readonly HashSet<KeyCode> pressed = new();
 
         public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
         public static bool GetMouseButtonDown(int button) => pressed.Contains(KeyCode.Mouse0 + button);

@@ -45,7 +45,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public string tag = "Untagged";
-        internal readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new();
 
         public GameObject() : this("New Game Object") { }
 
@@ -59,7 +59,7 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
         public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        internal IEnumerable<GameObject> children => Engine.objects.Where(o => o.transform.parent == transform);
+        internal IEnumerable<GameObject> children => Engine.objects.Where(o => ReferenceEquals(o.transform.parent, transform));
 
         public void SetActive(bool value) => activeSelf = value;
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
@@ -155,7 +155,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Object> prefabs = new();
 
         public static Object Load(string path) => prefabs.GetValueOrDefault(path);
 
