@@ -62,7 +62,7 @@ public static class Game
         Character(owl.gameObject, 0.5f);
         owl.wing = Make("Wing", "Flying", 0.3f, 3.2f, owl.gameObject);
         owl.bomb = Object.Instantiate(Resources.Load("BlackBomb")) as GameObject;
-        owl.bomb.transform.position = new Vector3(0, 2.2f);
+        owl.bomb.transform.position = new Vector3(0, 2.3f);
         owl.bomb.transform.SetParent(owl.transform);
         var spinner = Make("Spinner", "Untagged", -3, 4);
         spinner.AddComponent<SpinnerScript>();
