@@ -66,8 +66,9 @@ public static class Game
         owl.bomb.transform.SetParent(owl.transform);
         var spinner = Make("Spinner", "Untagged", -3, 4);
         spinner.AddComponent<SpinnerScript>();
-        spinner.AddComponent<CircleCollider2D>().isTrigger = true;
-        spinner.GetComponent<CircleCollider2D>().radius = 2.5f;
+        var trigger = spinner.AddComponent<CircleCollider2D>();
+        trigger.isTrigger = true;
+        trigger.radius = 2.5f;
     }
 
     static GameObject Bomb<T>(string name) where T : MonoBehaviour, new()
