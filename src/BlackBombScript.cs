@@ -22,17 +22,18 @@ public class BlackBombScript : MonoBehaviour
             pe.forceMagnitude = 100;
             // The sound plays on a separate object because this bomb is destroyed after 0.15 s,
             // which would cut the clip short.
-            var n = Instantiate(new GameObject());
+            var n = new GameObject();
             var newA = n.AddComponent<AudioSource>();
             newA.clip = bombSound.clip;
             newA.Play();
             Destroy(gameObject,0.15f);
-            Destroy(newA, 2f); 
+            Destroy(n, 2f); 
     }
 
     void OnCollisionEnter2D(Collision2D coll)
     {
-        if (coll.gameObject.tag != "Flying")
+        // The effector is on once the bomb has exploded, so a later contact explodes it no more.
+        if (coll.gameObject.tag != "Flying" && !pe.enabled)
             Explode();
     }
 

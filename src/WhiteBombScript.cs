@@ -26,20 +26,19 @@ public class WhiteBombScript : MonoBehaviour
         yield return new WaitForSeconds(.15f);
         pe.forceMagnitude = 500;
         yield return new WaitForSeconds(.15f);
-        var n = Instantiate(new GameObject());
+        var n = new GameObject();
         var newA = n.AddComponent<AudioSource>();
         newA.clip = bombSound.clip;
         newA.Play();
-        Destroy(newA, 2f);
+        Destroy(n, 2f);
         Destroy(gameObject);
         yield return null;
     }
 
     void OnCollisionEnter2D(Collision2D coll)
     {
-        // Every non-flying contact starts a new coroutine, so one bomb can run several overlapping
-        // explosions.
-        if (coll.gameObject.tag != "Flying")
+        // The effector is on once the explosion has started, so a later contact starts no second one.
+        if (coll.gameObject.tag != "Flying" && !pe.enabled)
             StartCoroutine("Explode");
     }
 
