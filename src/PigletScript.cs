@@ -57,8 +57,7 @@ public class PigletScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        bool mouseDown = false;
-        mouseDown = Input.GetMouseButtonDown(0);
+        bool mouseDown = Input.GetMouseButtonDown(0);
 
         //When Mouse is pressed
         if (mouseDown && !shot && !paused)

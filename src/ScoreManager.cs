@@ -23,12 +23,12 @@ public class ScoreManager : MonoBehaviour {
 
     public void UpdateUI()
     {
-        scoreText.text = string.Empty + score;
+        scoreText.text = score.ToString();
         // Assumes the bear's 1000 is already in the score, so this is only right on the end
         // screen. Example: 1300 gives 3 pots. Before the bear is hit the result is negative.
         numPotsBroken = (score - 1000) / 100;
-        potEndText.text = string.Empty + numPotsBroken + "/" + numPots;
-        scoreEndText.text = string.Empty + score;
+        potEndText.text = numPotsBroken + "/" + numPots;
+        scoreEndText.text = score.ToString();
     }
 
     public void EndLevel()
