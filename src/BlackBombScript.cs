@@ -22,12 +22,12 @@ public class BlackBombScript : MonoBehaviour
             pe.forceMagnitude = 100;
             // The sound plays on a separate object because this bomb is destroyed after 0.15 s,
             // which would cut the clip short.
-            var n = new GameObject();
-            var newA = n.AddComponent<AudioSource>();
-            newA.clip = bombSound.clip;
-            newA.Play();
+            var soundObject = new GameObject();
+            var sound = soundObject.AddComponent<AudioSource>();
+            sound.clip = bombSound.clip;
+            sound.Play();
             Destroy(gameObject,0.15f);
-            Destroy(n, 2f); 
+            Destroy(soundObject, 2f); 
     }
 
     void OnCollisionEnter2D(Collision2D coll)

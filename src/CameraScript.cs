@@ -20,19 +20,19 @@ public class CameraScript : MonoBehaviour {
     {
         // Converts the world-space limit taken at start back to screen pixels each frame, so the
         // threshold moves with the camera.
-        Vector3 limit = cameraMain.WorldToScreenPoint(this.limit);
+        Vector3 screenLimit = cameraMain.WorldToScreenPoint(limit);
         Vector3 pig = piglet.transform.position;
         Vector3 pigScreen = cameraMain.WorldToScreenPoint(pig);
         // Past the screen centre plus the limit, the camera moves by the piglet's movement since
         // last frame. Otherwise it snaps back to its starting x.
-        if    (pigScreen.x > Screen.width/2 + limit.x)
+        if    (pigScreen.x > Screen.width/2 + screenLimit.x)
         {
             float diffX = pig.x - pigletbase.x;
             transform.Translate(diffX, 0, 0);
         }
         else
             transform.Translate(original.x - transform.position.x, 0, 0);
-        if (pigScreen.y > Screen.height/ 2 + limit.y)
+        if (pigScreen.y > Screen.height/ 2 + screenLimit.y)
         {
             float diffY = pig.y - pigletbase.y;
             transform.Translate(0, diffY, 0);

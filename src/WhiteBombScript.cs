@@ -26,11 +26,11 @@ public class WhiteBombScript : MonoBehaviour
         yield return new WaitForSeconds(.15f);
         pe.forceMagnitude = 500;
         yield return new WaitForSeconds(.15f);
-        var n = new GameObject();
-        var newA = n.AddComponent<AudioSource>();
-        newA.clip = bombSound.clip;
-        newA.Play();
-        Destroy(n, 2f);
+        var soundObject = new GameObject();
+        var sound = soundObject.AddComponent<AudioSource>();
+        sound.clip = bombSound.clip;
+        sound.Play();
+        Destroy(soundObject, 2f);
         Destroy(gameObject);
         yield return null;
     }
